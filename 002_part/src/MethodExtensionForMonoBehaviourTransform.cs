@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public static class MethodExtensionForMonoBehaviourTransform
+{
+    /// <summary>
+    /// Returns the existing T on this GameObject, adding one only if none is found.
+    /// </summary>
+    public static T GetOrAddComponent<T>(this Component child) where T : Component
+    {
+        T result = child.GetComponent<T>();
+        if (result == null)
+        {
+            result = child.gameObject.AddComponent<T>();
+        }
+        return result;
+    }
+}
