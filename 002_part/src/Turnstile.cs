@@ -25,7 +25,7 @@ public class Turnstile : MonoBehaviour
                                      RigidbodyConstraints.FreezePositionZ |
                                      RigidbodyConstraints.FreezeRotationX |
                                      RigidbodyConstraints.FreezeRotationZ;
-        m_IsLocked = true;
+        m_IsLocked = false;
     }
 
     /// <summary>
@@ -41,7 +41,7 @@ public class Turnstile : MonoBehaviour
                                      RigidbodyConstraints.FreezeRotationX |
                                      RigidbodyConstraints.FreezeRotationZ |
                                      RigidbodyConstraints.FreezeRotationY;
-        m_IsLocked = false;
+        m_IsLocked = true;
     }
 
     /// <summary>
