@@ -160,9 +160,12 @@ namespace UnityEngine
                 {
                     s_Building = false;
                 }
-                foreach (GameObject go in s_Objects.GetRange(first, s_Objects.Count - first))
+                foreach (Component c in s_Objects.GetRange(first, s_Objects.Count - first).SelectMany(g => g.m_Components).ToArray())
                 {
-                    go.m_Components.ForEach(c => { if (go.activeInHierarchy && !c.m_Awake) Wake(c as MonoBehaviour); });
+                    if (!c.m_Awake)
+                    {
+                        Wake(c as MonoBehaviour);
+                    }
                 }
             }
         }
