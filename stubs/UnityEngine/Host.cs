@@ -74,6 +74,7 @@ namespace UnityEngine
             s_Scene = null;
             s_Ticks = 0;
             s_FrameCount = 0;
+            Time.deltaTime = 0;
             s_Selected = null;
             QuitRequested = false;
             Cursor.lockState = CursorLockMode.None;
