@@ -9,7 +9,7 @@ public class Turnstile : MonoBehaviour
     IEnumerator Start()
     {
         if(m_IsLocked)
-        yield return StartCoroutine("Lock");
+        yield return StartCoroutine("Lock_Coroutine");
     }
 
     /// <summary>
