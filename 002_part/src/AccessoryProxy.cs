@@ -105,7 +105,7 @@ public class AccessoryProxy : MonoBehaviour
 
 		// The music is started only if it is not already playing, so coming back to this screen
 		// does not restart the track.
-		if (!accessoryManager.GetComponent<AudioSource>().isPlaying)
+		if (accessoryManager && !accessoryManager.GetComponent<AudioSource>().isPlaying)
 		{
 			accessoryManager.GetComponent<AudioSource>().Play();
 		}
