@@ -113,14 +113,13 @@ public class TankController : MonoBehaviour
         Vector3 capsulePosition = GetComponent<CapsuleCollider>().center;
         GetComponent<CapsuleCollider>().center = new Vector3(localButtX, capsulePosition.y, capsulePosition.z);
 
-        // Despite its name, wasUnstable holds the previous frame's isStable value.
-        bool wasUnstable = isStable;
+        bool wasStable = isStable;
         isStable = ((transform.localEulerAngles.x < recoveryAngle || transform.localEulerAngles.x > 360 - recoveryAngle) && ((transform.localEulerAngles.z) < recoveryAngle || transform.localEulerAngles.z > 360 - recoveryAngle));
         // This branch runs on the frame balance is regained, or while still stable and both
         // offsets stay under buttImbalanceLevel.
-        if ((!wasUnstable && isStable) || (wasUnstable && isStable && ((Mathf.Abs(localButtX) < buttImbalanceLevel && Mathf.Abs(localButtY) < buttImbalanceLevel))))
+        if ((!wasStable && isStable) || (wasStable && isStable && ((Mathf.Abs(localButtX) < buttImbalanceLevel && Mathf.Abs(localButtY) < buttImbalanceLevel))))
         {
-            if (!wasUnstable)
+            if (!wasStable)
             {
 				// On recovery the butt offsets are clamped so the next frame does not immediately
 				// tip again.
