@@ -102,7 +102,7 @@ public class TurnstileSensor : MonoBehaviour
             {
                 secondString = "0" + secondString;
             }
-            secondString = secondString + (timeString = minuteString + ":" + secondString);
+            timeString = minuteString + ":" + secondString;
 
             // Green and blue equal the remaining fraction, so the text goes from white to red. For
             // example, 5 of 10 s gives (1, 0.5, 0.5).
