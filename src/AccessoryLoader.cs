@@ -37,10 +37,10 @@ public class AccessoryLoader : MonoBehaviour
         {
             GameObject hairClone = (GameObject) Instantiate(manager.currentHair, headBone.transform.position, headBone.transform.rotation);
             hairClone.transform.SetParent(headBone);
-            Renderer c = hairClone.GetComponentInChildren<Renderer>();
+            Renderer hairRenderer = hairClone.GetComponentInChildren<Renderer>();
             // Renderer.material gives a per-instance copy, so only this clone is tinted.
-            c.material.shader = Shader.Find("Toon/Lit Outline");
-            c.material.SetColor("_Color", manager.hairColor);
+            hairRenderer.material.shader = Shader.Find("Toon/Lit Outline");
+            hairRenderer.material.SetColor("_Color", manager.hairColor);
             currentHair = hairClone;
         }
 
@@ -53,9 +53,9 @@ public class AccessoryLoader : MonoBehaviour
         {
             GameObject faceClone =  (GameObject) Instantiate(manager.currentFace, headBone.transform.position, headBone.transform.rotation);
             faceClone.transform.SetParent(headBone);
-            Renderer c = faceClone.GetComponentInChildren<Renderer>();
-            c.material.shader = Shader.Find("Toon/Lit Outline");
-            c.material.SetColor("_Color", manager.faceAccessoryColor);
+            Renderer faceRenderer = faceClone.GetComponentInChildren<Renderer>();
+            faceRenderer.material.shader = Shader.Find("Toon/Lit Outline");
+            faceRenderer.material.SetColor("_Color", manager.faceAccessoryColor);
             currentFace = faceClone;
         }
 

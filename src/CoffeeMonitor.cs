@@ -30,17 +30,17 @@ public class CoffeeMonitor : MonoBehaviour
         bool tippedPast = (currentCoffeeAmount > 0) ? ((Mathf.Abs(angles.x) > spillAngle) && (angles.x < 180) || (angles.x < (360 - spillAngle)) && (angles.x > 180) || (Mathf.Abs(angles.z) > spillAngle) && (angles.z < 180) || (angles.z < (360 - spillAngle)) && (angles.z > 180)) : false;
         ParticleSystem spillEffect = spillFX.GetComponent<ParticleSystem>();
         // Disable/Enable spilling
-        var e = spillEffect.emission;
+        var emission = spillEffect.emission;
         if (tippedPast)
         {
-            e.enabled = true;            
+            emission.enabled = true;            
             // The amount is not clamped at zero, so the level can go slightly negative on the last
             // spilling frame.
             currentCoffeeAmount -= coffeeSpillPerSecond * Time.deltaTime;
         }
         else
         {
-            e.enabled = false;
+            emission.enabled = false;
             // Rewinding the particle time restarts the effect cleanly the next time spilling
             // begins.
             spillEffect.time = 0;

@@ -12,11 +12,9 @@ public class DimLights : MonoBehaviour
 
     public virtual void Update()
     {
-        float a;
-        a = (Time.time / 1f) * 2 * Mathf.PI;
-        float pulseCycle;
+        float angle = (Time.time / 1f) * 2 * Mathf.PI;
         // Cosine maps to 0..1: at t=0 intensity is 1, at t=0.5s it is 0, back to 1 at t=1s.
-        pulseCycle = (Mathf.Cos(a) * 0.5f) + 0.5f;
+        float pulseCycle = (Mathf.Cos(angle) * 0.5f) + 0.5f;
         pulse.intensity = pulseCycle;
     }
 }

@@ -41,8 +41,8 @@ public class UIFade : MonoBehaviour {
 					Mathf.Min(initialAlpha, (1 - (elapsedTime / fadeTime))));
 
 				if (lockController) {
-					GameObject p = GameObject.FindGameObjectWithTag ("Player");
-					TankController control = p.GetComponent<TankController> (); 
+					GameObject player = GameObject.FindGameObjectWithTag ("Player");
+					TankController control = player.GetComponent<TankController> (); 
 
 					// The player regains control once alpha drops to 0.25 or lower.
 					control.enabled = graphic.color.a > .25f ? false : true;
