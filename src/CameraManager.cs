@@ -45,8 +45,8 @@ public class CameraManager : MonoBehaviour
             // off.
             m_CurrentlyPaused = m_EscapeMenu.activeSelf;
 
-            GameObject[] m_TankPlayers = GameObject.FindGameObjectsWithTag("Player");
-            foreach (GameObject player in m_TankPlayers)
+            GameObject[] tankPlayers = GameObject.FindGameObjectsWithTag("Player");
+            foreach (GameObject player in tankPlayers)
             {
                 TankController controller = player.GetComponent<TankController>();
 
@@ -90,23 +90,23 @@ public class CameraManager : MonoBehaviour
     {
         // Every tagged player is destroyed first, so at most one spawned player should remain
         // afterwards.
-        GameObject[] m_TankPlayers = GameObject.FindGameObjectsWithTag("Player");
-        foreach (GameObject player in m_TankPlayers)
+        GameObject[] tankPlayers = GameObject.FindGameObjectsWithTag("Player");
+        foreach (GameObject player in tankPlayers)
         {
             Destroy(player);
         }
 
-        GameObject m_Coffee = GameObject.FindGameObjectWithTag("Mouth");
-        GameObject m_NewTank = (GameObject)Instantiate(m_PlayerPrefab, m_SpawnPoint.transform.position, m_SpawnPoint.transform.rotation);
+        GameObject coffee = GameObject.FindGameObjectWithTag("Mouth");
+        GameObject newTank = (GameObject)Instantiate(m_PlayerPrefab, m_SpawnPoint.transform.position, m_SpawnPoint.transform.rotation);
 
         // The coffee follower is pointed at the new body and its head marker, since its old
         // references belonged to the destroyed player.
-        DrinkCoffee script = m_Coffee.GetComponent<DrinkCoffee>();                
-        script.body = m_NewTank;
-        script.mouth = m_NewTank.GetComponentInChildren(typeof(HeadReferenceHack)).gameObject;
+        DrinkCoffee script = coffee.GetComponent<DrinkCoffee>();                
+        script.body = newTank;
+        script.mouth = newTank.GetComponentInChildren(typeof(HeadReferenceHack)).gameObject;
 
-        GameObject m_TurnStyle = GameObject.FindGameObjectWithTag("TurnStyle");
+        GameObject turnstile = GameObject.FindGameObjectWithTag("TurnStyle");
         // The turnstile is reset to identity on every respawn.
-        m_TurnStyle.transform.rotation = Quaternion.identity;
+        turnstile.transform.rotation = Quaternion.identity;
     }
 }
