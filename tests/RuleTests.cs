@@ -1,8 +1,8 @@
 using UnityEngine;
 using Xunit;
-using static JobTests;
+using static PlayTests;
 
-/// <summary>The rules that the jobs rest on, related cases grouped.</summary>
+/// <summary>The rules that play rests on, related cases grouped.</summary>
 public class RuleTests
 {
     [Fact]

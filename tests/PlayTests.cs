@@ -5,8 +5,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>One test a job, played as example/ plays it: its scenes, frames and commands.</summary>
-public class JobTests
+/// <summary>One test for each part of the game, played as example/ plays it.</summary>
+public class PlayTests
 {
     internal static T Get<T>(string name) { return Host.Find(name).GetComponent<T>(); }
 
